@@ -1,0 +1,118 @@
+using UnityEngine;
+
+[System.Serializable]
+public  class TankController : MonoBehaviour
+{
+	//current z value at the euler angle
+	public float arrangePosition;
+
+	//number of lives the player has left
+	[System.NonSerialized]
+	public static int playerLives;
+
+	// Use this for initialization
+	public void Start ()
+	{
+		arrangePosition = 0;
+		playerLives = 3;	
+	}
+
+	public void FixedUpdate ()
+	{
+		rigidbody.velocity = Vector3.zero;
+		rigidbody.angularVelocity = Vector3.zero;
+	}
+
+	// Update is called once per frame
+	public void Update ()
+	{
+		//as long as there are lives left, the game keeps playing
+		if (playerLives > 0 && Scoring.gos.Length > 0)
+		{
+			var getRotation = arrangePosition;
+			var newRotation2 = transform.rotation;
+			var newEuler2 = newRotation2.eulerAngles;
+			newEuler2.z = getRotation;
+			newRotation2.eulerAngles = newEuler2;
+			transform.rotation = newRotation2;
+	
+			//if d is pressed, the tank moves right and face 180 degree
+			if (Input.GetKey ("d"))
+			{
+				if (transform.eulerAngles.z >= 179 && transform.eulerAngles.z <= 181)
+					transform.Translate(Vector3.left * 10 * Time.deltaTime);
+				else
+				{
+					arrangePosition = 180;
+					var newRotationDegree = 180;
+					var newRotation = transform.rotation;
+					var newEuler = newRotation.eulerAngles;
+					newEuler.z = newRotationDegree;
+					newRotation.eulerAngles = newEuler;
+					transform.rotation = newRotation;
+				}
+			}
+			
+			//if a is pressed, the tank moves left and face 0 degree
+			if (Input.GetKey ("a"))
+			{
+				if ((transform.eulerAngles.z >= 0 && transform.eulerAngles.z <= 1) ||(transform.eulerAngles.z >= 359 && transform.eulerAngles.z <= 360))
+					transform.Translate(Vector3.left * 10 * Time.deltaTime);
+				else
+				{
+					arrangePosition = 0;
+					var newRotationDegree2 = 0;
+					var newRotation3 = transform.rotation;
+					var newEuler3 = newRotation3.eulerAngles;
+					newEuler3.z = newRotationDegree2;
+					newRotation3.eulerAngles = newEuler3;
+					transform.rotation = newRotation3;
+				}
+			}
+			
+			//if s is pressed, the tank moves down and face 90 degree
+			if (Input.GetKey ("s"))
+			{
+				if (transform.eulerAngles.z >= 89 && transform.eulerAngles.z <= 91)
+					transform.Translate(Vector3.left * 10 * Time.deltaTime);
+				else
+				{
+					arrangePosition = 90;
+					var newRotationDegree3 = 90;
+					var newRotation4 = transform.rotation;
+					var newEuler4 = newRotation4.eulerAngles;
+					newEuler4.z = newRotationDegree3;
+					newRotation4.eulerAngles = newEuler4;
+					transform.rotation = newRotation4;
+				}
+			}
+			
+			//if w is pressed, the tank goes up and face 270 degree
+			if (Input.GetKey ("w"))
+			{
+				if (transform.eulerAngles.z >= 269 && transform.eulerAngles.z <= 271)
+					transform.Translate(Vector3.left * 10 * Time.deltaTime);
+				else
+				{
+					arrangePosition = 270;
+					var newRotationDegree4 = 270;
+					var newRotation5 = transform.rotation;
+					var newEuler5 = newRotation5.eulerAngles;
+					newEuler5.z = newRotationDegree4;
+					newRotation5.eulerAngles = newEuler5;
+					transform.rotation = newRotation5;
+				}
+			}
+		}
+	}
+
+	//the tank collides with the bullet of the enemy. It reduces the live
+	public void OnCollisionEnter (Collision collisionInfo)
+	{
+		if (collisionInfo.transform.tag == "Bullet")
+		{
+			playerLives --;
+			Destroy (collisionInfo.gameObject);
+		}
+	}
+}
