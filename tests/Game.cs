@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The game keeps its scene and its players' data in one process and one working directory.
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+// Each test starts the host on the Welcome screen, in a working directory of its own.
+public abstract class Game : IDisposable
+{
+	readonly string folder = Directory.CreateTempSubdirectory ("tanks").FullName;
+
+	protected Game ()
+	{
+		Directory.SetCurrentDirectory (folder);
+		Host.Start ();
+	}
+
+	public void Dispose ()
+	{
+		Directory.SetCurrentDirectory (Path.GetTempPath ());
+		Directory.Delete (folder, true);
+	}
+
+	protected static string Run (params string[] commands)
+	{
+		var output = new StringWriter ();
+		foreach (var command in commands)
+			Host.Execute (command, output);
+		return output.ToString ();
+	}
+
+	// What the last frame drew, a line each.
+	protected static string[] Shown () => Run ("show").Split ('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+
+	protected static void Register (string name, string password)
+	{
+		Run ("click Sign Me Up", "type 0 " + name, "type 1 " + password, "type 2 " + password, "click Register", "wait 0.02");
+	}
+
+	protected static void LogIn (string name, string password)
+	{
+		Run ("type 0 " + name, "type 1 " + password, "click Log In", "wait 0.02");
+	}
+
+	protected static GameObject Find (string name) => Engine.objects.FirstOrDefault (o => o.name == name);
+}
