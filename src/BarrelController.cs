@@ -26,9 +26,7 @@ public class BarrelController : MonoBehaviour {
 
 
 public virtual void Update() {
-	// Unlike BulletController, this uses OR: the barrel keeps working while lives remain even if
-	// Scoring.gos is empty.
-	if (TankController.playerLives > 0 || Scoring.gos.Length > 0){
+	if (TankController.playerLives > 0 && Scoring.gos.Length > 0){
 	// Position it correctly, shooting upwards
 	  if(transform.eulerAngles.z >= 269 && transform.eulerAngles.z <= 271)
                 {
