@@ -210,7 +210,7 @@ public  class EnemyTankBody : MonoBehaviour
 	}
 
 	//if the tank collides with the others it stops moving
-	public virtual void OnCollisionEnter (Collision collider)
+	public virtual void OnCollisionEnter (UnityEngine.Collision collider)
 	{
 		moving = false;
 	}

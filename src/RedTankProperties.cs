@@ -58,7 +58,7 @@ public  class RedTankProperties : MonoBehaviour
 	}
 
 	//Damage the enemy tank by bullets
-	public void OnCollisionEnter (Collision collisionInfo)
+	public void OnCollisionEnter (UnityEngine.Collision collisionInfo)
 	{
 		if (collisionInfo.transform.tag == "Bullet")
 		{

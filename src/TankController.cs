@@ -107,7 +107,7 @@ public  class TankController : MonoBehaviour
 	}
 
 	//the tank collides with the bullet of the enemy. It reduces the live
-	public void OnCollisionEnter (Collision collisionInfo)
+	public void OnCollisionEnter (UnityEngine.Collision collisionInfo)
 	{
 		if (collisionInfo.transform.tag == "Bullet")
 		{

@@ -45,5 +45,12 @@ public abstract class Game : IDisposable
 		Run ("type 0 " + name, "type 1 " + password, "click Log In", "wait 0.02");
 	}
 
+	// Holds an enemy where it is, its barrel silent.
+	protected static void Hold (string colour)
+	{
+		Find (colour + " Tank Body").GetComponent<EnemyTankBody> ().enabled = false;
+		Find (colour + " Tank Barrel").GetComponent<EnemyBarrelController> ().enabled = false;
+	}
+
 	protected static GameObject Find (string name) => Engine.objects.FirstOrDefault (o => o.name == name);
 }

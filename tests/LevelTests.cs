@@ -7,6 +7,7 @@ public class LevelTests : Game
 	public LevelTests ()
 	{
 		Run ("load Level 1");
+		Hold ("Red");
 	}
 
 	static string Where (string name) => Shown ().First (line => line.StartsWith ("object " + name + " "));
