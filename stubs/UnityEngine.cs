@@ -207,10 +207,10 @@ namespace UnityEngine
 	public static class Physics
 	{
 		static Dictionary<Rigidbody, Vector3> settled = new Dictionary<Rigidbody, Vector3> ();
-		static readonly HashSet<(GameObject, GameObject)> contacts = new HashSet<(GameObject, GameObject)> ();
+		static HashSet<(GameObject, GameObject)> contacts = new HashSet<(GameObject, GameObject)> ();
 		const float Touching = 0.0001f;
 
-		static IEnumerable<GameObject> Boxes () => Engine.objects.Where (o => o.GetComponent<BoxCollider> () != null).ToList ();
+		static List<GameObject> Boxes () => Engine.objects.Where (o => o.GetComponent<BoxCollider> () != null).ToList ();
 
 		// The nearest box along the ray; a box that holds the origin is not hit.
 		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hit)
@@ -245,26 +245,26 @@ namespace UnityEngine
 			var bodies = Engine.objects.Select (o => o.GetComponent<Rigidbody> ()).Where (r => r != null).ToList ();
 			foreach (var body in bodies)
 				body.position += body.velocity * Time.deltaTime;
-			var boxes = Boxes ().ToList ();
+			var boxes = Boxes ();
+			var touching = new HashSet<(GameObject, GameObject)> ();
 			for (int i = 0; i < boxes.Count; i++)
 				for (int j = i + 1; j < boxes.Count; j++)
-					Meet (boxes [i], boxes [j]);
+					if (Meet (boxes [i], boxes [j]))
+						touching.Add ((boxes [i], boxes [j]));
+			contacts = touching;
 			settled = bodies.ToDictionary (body => body, body => body.position);
 		}
 
-		static void Meet (GameObject a, GameObject b)
+		// True while the two stay in contact after a collision, so that a resting contact is told once.
+		static bool Meet (GameObject a, GameObject b)
 		{
 			Rigidbody bodyA = a.GetComponent<Rigidbody> (), bodyB = b.GetComponent<Rigidbody> ();
-			if (bodyA == null && bodyB == null)
-				return;
 			float depthX = Depth (a, b, v => v.x), depthY = Depth (a, b, v => v.y);
-			if (depthX < -Touching || depthY < -Touching) {
-				contacts.Remove ((a, b));
-				return;
-			}
+			if (bodyA == null && bodyB == null || depthX < -Touching || depthY < -Touching)
+				return false;
 			if (depthX <= Touching || depthY <= Touching)
-				return;
-			if (contacts.Add ((a, b))) {
+				return contacts.Contains ((a, b));
+			if (!contacts.Contains ((a, b))) {
 				Engine.Send (a, "OnCollisionEnter", new Collision (b));
 				Engine.Send (b, "OnCollisionEnter", new Collision (a));
 			}
@@ -279,6 +279,7 @@ namespace UnityEngine
 				mover.velocity.y = -mover.velocity.y;
 			}
 			mover.position = position;
+			return true;
 		}
 
 		static float Depth (GameObject a, GameObject b, Func<Vector3, float> axis) =>

@@ -12,10 +12,7 @@ namespace UnityScript.Lang
 		public int Count => items.Count;
 		public int length => items.Count;
 
-		public object this [int index] {
-			get => items [index];
-			set => items [index] = value;
-		}
+		public object this [int index] => items [index];
 
 		// A plain array becomes an Array of its items, as UnityScript converts them.
 		public static implicit operator Array (System.Array items)
