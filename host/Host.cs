@@ -43,9 +43,7 @@ public static class Host
 				break;
 			case "hold":
 				var held = rest.Split (' ');
-				Engine.keys.UnionWith (held [0].Split (','));
-				Run (held [1]);
-				Engine.keys.Clear ();
+				Run (held [1], held [0]);
 				break;
 			case "wait":
 				Run (rest);
@@ -64,12 +62,14 @@ public static class Host
 		}
 	}
 
-	// Runs frames for that many seconds.
-	static void Run (string seconds)
+	// Runs frames for that many seconds, with the keys held.
+	static void Run (string seconds, string keys = "")
 	{
 		int frames = (int)Math.Round (float.Parse (seconds, CultureInfo.InvariantCulture) / Time.deltaTime);
+		Engine.keys.UnionWith (keys.Split (','));
 		for (int i = 0; i < frames; i++)
 			Engine.Frame ();
+		Engine.keys.Clear ();
 	}
 
 	static void Show (TextWriter output)
