@@ -21,7 +21,7 @@ public class EnemyTests : Game
 		var angles = new [] { ("Up", 270f, Vector3.up), ("Down", 90f, Vector3.down), ("Left", 0f, Vector3.left), ("Right", 180f, Vector3.right) };
 		var (direction, angle, way) = angles.Single (a => a.Item1 == enemy.direction);
 		Assert.Equal (angle, enemy.transform.eulerAngles.z);
-		while (enemy.moving)
+		for (int frame = 0; enemy.moving && frame < 20; frame++)
 			Run ("wait 0.02");
 		var moved = (enemy.transform.position.x - start.x) * way.x + (enemy.transform.position.y - start.y) * way.y;
 		Assert.InRange (moved, 0.99f, 1.21f);
