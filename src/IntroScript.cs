@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Security.Cryptography;
 
 [System.Serializable]
 public  class IntroScript : MonoBehaviour
@@ -120,7 +121,7 @@ public  class IntroScript : MonoBehaviour
 					if (username == listOfUsername [i].ToString ())
 					{
 						usernameInvalid = false;
-						if (object.Equals (password, listOfPassword [i]))
+						if (PasswordMatches (password, listOfPassword [i].ToString ()))
 						{
 							PlayerPrefs.SetString ("user", username);
 							PlayerPrefs.SetInt ("scoring", 0);
@@ -185,7 +186,8 @@ public  class IntroScript : MonoBehaviour
 			if (GUI.Button (new Rect (Screen.width / 2 - 10, Screen.height / 2 + 75, 80, 40), "Register"))
 			{
 				passwordNoMatch = false;
-				usernameInvalid = false;
+				//a name that the game's own keys in PlayerPrefs use is taken
+				usernameInvalid = username == "Usernames" || username == "Passwords" || username == "user" || username == "scoring";
 				
 				if (password == rePassword)
 				{
@@ -203,7 +205,7 @@ public  class IntroScript : MonoBehaviour
 					if (!usernameInvalid)
 					{
 						listOfUsername.Add (username);
-						listOfPassword.Add (password);
+						listOfPassword.Add (HashPassword (password, RandomNumberGenerator.GetBytes (16)));
 
 
 						string[] usernameArray = new string [listOfUsername.length];
@@ -234,5 +236,20 @@ public  class IntroScript : MonoBehaviour
 					passwordNoMatch = true;
 			}
 		}
+	}
+
+	//a password is saved as a salted hash: "pbkdf2:", then the salt and the hash in base 64
+	static string HashPassword (string password, byte[] salt)
+	{
+		byte[] hash = Rfc2898DeriveBytes.Pbkdf2 (password, salt, 600000, HashAlgorithmName.SHA256, 32);
+		return "pbkdf2:" + System.Convert.ToBase64String (salt) + ":" + System.Convert.ToBase64String (hash);
+	}
+
+	//a password saved before passwords were hashed is compared as it was saved
+	static bool PasswordMatches (string password, string saved)
+	{
+		if (!saved.StartsWith ("pbkdf2:"))
+			return password == saved;
+		return HashPassword (password, System.Convert.FromBase64String (saved.Split (':') [1])) == saved;
 	}
 }

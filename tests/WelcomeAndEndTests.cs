@@ -11,12 +11,16 @@ public class WelcomeAndEndTests : Game
 		Run ("type 2 pw", "click Register", "wait 0.02");
 		Assert.Contains ("button Log In", Shown ());
 		Assert.Equal (new [] { "bob" }, PlayerPrefsX.GetStringArray ("Usernames"));
-		Assert.Equal (new [] { "pw" }, PlayerPrefsX.GetStringArray ("Passwords"));
+		var passwords = PlayerPrefsX.GetStringArray ("Passwords");
+		Assert.Single (passwords);
+		Assert.NotEqual ("pw", passwords [0]);
 		Assert.Equal (new [] { "0", "0", "0", "0", "0" }, PlayerPrefsX.GetStringArray ("bob"));
 
 		Register ("bob", "other");
 		Assert.Contains ("label Invalid", Shown ());
-		Assert.Equal (new [] { "pw" }, PlayerPrefsX.GetStringArray ("Passwords"));
+		Run ("type 0 Passwords", "click Register", "wait 0.02");
+		Assert.Contains ("label Invalid", Shown ());
+		Assert.Equal (passwords, PlayerPrefsX.GetStringArray ("Passwords"));
 		Run ("click Back", "wait 0.02");
 		Assert.Contains ("button Sign Me Up", Shown ());
 	}
