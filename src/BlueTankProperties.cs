@@ -25,7 +25,7 @@ public class BlueTankProperties : MonoBehaviour {
 	public virtual void Update () {
 		// Once hp reaches zero this block runs every frame until the parent is destroyed; goTimer
 		// keeps the countdown going.
-		if (hp == 0){
+		if (hp <= 0){
 			if(barrel != null) {
 				Destroy( barrel.gameObject );
 			}

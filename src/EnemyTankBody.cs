@@ -63,9 +63,13 @@ public  class EnemyTankBody : MonoBehaviour
 					positionsAvailable.Add ("Right");
 				}
 				//random selection of the direction to move
-				int indexAmount = Random.Range (0, positionsAvailable.Count);
-				direction = positionsAvailable [indexAmount].ToString ();
-				moving = true;
+				//with no way open the tank waits and looks again next frame
+				if (positionsAvailable.Count > 0)
+				{
+					int indexAmount = Random.Range (0, positionsAvailable.Count);
+					direction = positionsAvailable [indexAmount].ToString ();
+					moving = true;
+				}
 			}
 		if (moving)
 		{
@@ -209,9 +213,10 @@ public  class EnemyTankBody : MonoBehaviour
 		}			
 	}
 
-	//if the tank collides with the others it stops moving
+	//if the tank collides with the others it stops moving, and its next move gets a target of its own
 	public virtual void OnCollisionEnter (UnityEngine.Collision collider)
 	{
 		moving = false;
+		locationToMoveCalculated = false;
 	}
 }

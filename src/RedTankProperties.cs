@@ -36,7 +36,7 @@ public  class RedTankProperties : MonoBehaviour
 	public void Update ()
 	{
 		bool trueFlag = true;
-		if (hp == 0)
+		if (hp <= 0)
 		{
 			//destroy the tank barrel
 			if (barrel != null)

@@ -111,7 +111,8 @@ public  class TankController : MonoBehaviour
 	{
 		if (collisionInfo.transform.tag == "Bullet")
 		{
-			playerLives --;
+			if (playerLives > 0)
+				playerLives --;
 			Destroy (collisionInfo.gameObject);
 		}
 	}

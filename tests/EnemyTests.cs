@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -32,12 +31,34 @@ public class EnemyTests : Game
 		way = angles.Single (a => a.Item1 == direction).Item3;
 		var position = enemy.transform.position;
 		PutTank (position.x + way.x * 1.1f, position.y + way.y * 1.1f);
-		var picked = new List<string> ();
-		for (int frame = 0; frame < 10; frame++) {
+		for (int frame = 0; enemy.direction == direction && frame < 10; frame++)
 			Run ("wait 0.02");
-			picked.Add (enemy.direction);
-		}
-		Assert.Contains (picked, d => d != direction);
+		Assert.NotEqual (direction, enemy.direction);
+		// The new move's target is one unit along its own axis from where the enemy picked it.
+		position = enemy.transform.position;
+		var along = enemy.direction == "Up" || enemy.direction == "Down" ? position.y : position.x;
+		Assert.Equal (1, System.Math.Abs (enemy.targetLocationToMove - along), 3);
+	}
+
+	[Fact]
+	public void AnEnemyWedgedInWithNoWayOpenWaitsWithoutError ()
+	{
+		Run ("load Level 3");
+		Hold ("Blue");
+		Find ("Red Tank Barrel").GetComponent<EnemyBarrelController> ().enabled = false;
+		var enemy = Body ("Red").GetComponent<EnemyTankBody> ();
+		enemy.transform.position = new Vector3 (9.5f, 6.5f, 0);
+		Body ("Blue").transform.position = new Vector3 (9.5f, 5.5f, 0);
+		PutTank (8.5f, 6.5f);
+		enemy.moving = false;
+		// The engine writes a script's exception to standard error and goes on, as Unity logs it.
+		var standardError = System.Console.Error;
+		var errors = new System.IO.StringWriter ();
+		System.Console.SetError (errors);
+		Run ("wait 0.1");
+		System.Console.SetError (standardError);
+		Assert.Equal ("", errors.ToString ());
+		Assert.Equal (new Vector3 (9.5f, 6.5f, 0), enemy.transform.position);
 	}
 
 	[Fact]
@@ -69,7 +90,7 @@ public class EnemyTests : Game
 		for (int shot = 1; shot < bullets; shot++)
 			Run ("hold space 0.3", "wait 1.8");
 		Assert.Equal (colour, body.GetComponent<Renderer> ().material.name);
-		Run ("hold space 0.3");
+		TwoBulletsInto (body);
 		Assert.Equal ("Dead", body.GetComponent<Renderer> ().material.name);
 		Assert.Null (Find (colour + " Tank Barrel"));
 		Run ("wait 1.5");
@@ -115,8 +136,10 @@ public class EnemyTests : Game
 	public void AtNoLivesLeftGameOverLoadsTheEndScene ()
 	{
 		Run ("load Level 1");
-		TankController.playerLives = 0;
-		Run ("wait 0.02");
+		Hold ("Red");
+		TankController.playerLives = 1;
+		TwoBulletsInto (Find ("Tank"));
+		Assert.Equal (0, TankController.playerLives);
 		Assert.Contains ("button Game Over", Shown ());
 		Run ("click Game Over");
 		Assert.Equal ("End Scene", Application.loadedLevelName);

@@ -52,5 +52,15 @@ public abstract class Game : IDisposable
 		Find (colour + " Tank Barrel").GetComponent<EnemyBarrelController> ().enabled = false;
 	}
 
+	// Two of the player's bullets, either side of the target's centre, strike it in the same physics step.
+	protected static void TwoBulletsInto (GameObject target)
+	{
+		var bullet = Find ("Barrel").GetComponent<BarrelController> ().myBullet;
+		var at = target.transform.position;
+		UnityEngine.Object.Instantiate (bullet, new Vector3 (at.x - 0.4f, at.y, 0), new Quaternion ());
+		UnityEngine.Object.Instantiate (bullet, new Vector3 (at.x + 0.4f, at.y, 0), new Quaternion ());
+		Run ("wait 0.02");
+	}
+
 	protected static GameObject Find (string name) => Engine.objects.FirstOrDefault (o => o.name == name);
 }
