@@ -79,8 +79,7 @@ public virtual void Update() {
 		      // Cleared before spawning so a held space key spawns one bullet per cooldown, not
 		      // one per frame.
 		      shoot = false;
-                    Rigidbody bullet;
-                    bullet = (Rigidbody) Instantiate(myBullet, transform.position, transform.rotation);
+                    Rigidbody bullet = (Rigidbody) Instantiate(myBullet, transform.position, transform.rotation);
                 // Pins the bullet to z 5 whatever the barrel's depth.
                 bullet.position = new Vector3(bullet.position.x, bullet.position.y, 5);
                     // Moves the bullet two units out from the barrel, which already sits one unit

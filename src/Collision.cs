@@ -17,14 +17,12 @@ public class Collision : MonoBehaviour {
 				{
 					shot = true;
 				
-                    Rigidbody bullet;
-                    bullet = (Rigidbody) Instantiate(myBullet, transform.position, transform.rotation);
+                    Rigidbody bullet = (Rigidbody) Instantiate(myBullet, transform.position, transform.rotation);
                 bullet.position = new Vector3(bullet.position.x, bullet.position.y, 5);
             bullet.position = new Vector3(bullet.position.x + 2, bullet.position.y, bullet.position.z);
-			int angle = 180;
 			// The angle is set after spawning, so BulletController.Start may already have read the
 			// spawn rotation when it picked its impulse direction.
-			bullet.transform.eulerAngles = new Vector3(bullet.transform.eulerAngles.x, bullet.transform.eulerAngles.y, angle);
+			bullet.transform.eulerAngles = new Vector3(bullet.transform.eulerAngles.x, bullet.transform.eulerAngles.y, 180);
 				}
 
 

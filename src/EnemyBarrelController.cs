@@ -74,13 +74,11 @@ public virtual void Update() {
                     if(Physics.Raycast(tankBody.position, Vector3.down, out hit))
                     {
                         if (hit.transform.tag == "TankBody"){
-			int angle = 90;
-		transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
+		transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 90);
                         shoot = false;
-                    Rigidbody newBullet;
                     // The bullet copies the barrel's new rotation, which BulletController turns
                     // into its direction.
-                    newBullet = (Rigidbody) Instantiate(bullet, transform.position, transform.rotation);
+                    Rigidbody newBullet = (Rigidbody) Instantiate(bullet, transform.position, transform.rotation);
                 newBullet.position = new Vector3(newBullet.position.x, newBullet.position.y, 5);
                         // Offsets match the player barrel: two units past the barrel, z fixed at
                         // 5.
@@ -91,11 +89,9 @@ public virtual void Update() {
                     if(Physics.Raycast(tankBody.position, Vector3.up, out hit))
                     {
 			if (hit.transform.tag == "TankBody"){
-			int angle = 270;
-		transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
+		transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 270);
                         shoot = false;
-                    Rigidbody newBullet;
-                    newBullet = (Rigidbody) Instantiate(bullet, transform.position, transform.rotation);
+                    Rigidbody newBullet = (Rigidbody) Instantiate(bullet, transform.position, transform.rotation);
                 newBullet.position = new Vector3(newBullet.position.x, newBullet.position.y, 5);
                         newBullet.position = new Vector3(newBullet.position.x, newBullet.position.y + 2, newBullet.position.z);
 		}
@@ -104,11 +100,9 @@ public virtual void Update() {
                     if(Physics.Raycast(tankBody.position, Vector3.left, out hit))
                     {
 			if (hit.transform.tag == "TankBody"){
-			int angle = 0;
-		transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
+		transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 0);
                         shoot = false;
-                    Rigidbody newBullet;
-                    newBullet = (Rigidbody) Instantiate(bullet, transform.position, transform.rotation);
+                    Rigidbody newBullet = (Rigidbody) Instantiate(bullet, transform.position, transform.rotation);
                 newBullet.position = new Vector3(newBullet.position.x, newBullet.position.y, 5);
                         newBullet.position = new Vector3(newBullet.position.x - 2, newBullet.position.y, newBullet.position.z);
 		}
@@ -117,11 +111,9 @@ public virtual void Update() {
                     if(Physics.Raycast(tankBody.position, Vector3.right, out hit))
                     {
 			if (hit.transform.tag == "TankBody"){
-			int angle = 180;
-		transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
+		transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 180);
                         shoot = false;
-                    Rigidbody newBullet;
-                    newBullet = (Rigidbody) Instantiate(bullet, transform.position, transform.rotation);
+                    Rigidbody newBullet = (Rigidbody) Instantiate(bullet, transform.position, transform.rotation);
                 newBullet.position = new Vector3(newBullet.position.x, newBullet.position.y, 5);
                         newBullet.position = new Vector3(newBullet.position.x + 2, newBullet.position.y, newBullet.position.z);
 }

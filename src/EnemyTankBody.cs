@@ -91,10 +91,9 @@ public  class EnemyTankBody : MonoBehaviour
 						transform.Translate(Vector3.left * 10 * Time.deltaTime);
 					else
 					{
-						var newRotationDegree = 180;
 						var newRotation = transform.rotation;
 						var newEuler = newRotation.eulerAngles;
-						newEuler.z = newRotationDegree;
+						newEuler.z = 180;
 						newRotation.eulerAngles = newEuler;
 						transform.rotation = newRotation;
 					}
@@ -125,10 +124,9 @@ public  class EnemyTankBody : MonoBehaviour
 						transform.Translate(Vector3.left * 10 * Time.deltaTime);
 					else
 					{
-						var newRotationDegree = 270;
 						var newRotation = transform.rotation;
 						var newEuler = newRotation.eulerAngles;
-						newEuler.z = newRotationDegree;
+						newEuler.z = 270;
 						newRotation.eulerAngles = newEuler;
 						transform.rotation = newRotation;
 					}
@@ -159,10 +157,9 @@ public  class EnemyTankBody : MonoBehaviour
 						transform.Translate(Vector3.left * 10 * Time.deltaTime);
 					else
 					{
-						var newRotationDegree = 90;
 						var newRotation = transform.rotation;
 						var newEuler = newRotation.eulerAngles;
-						newEuler.z = newRotationDegree;
+						newEuler.z = 90;
 						newRotation.eulerAngles = newEuler;
 						transform.rotation = newRotation;
 					}
@@ -193,10 +190,9 @@ public  class EnemyTankBody : MonoBehaviour
 						transform.Translate(Vector3.left * 10 * Time.deltaTime);
 					else
 					{
-						var newRotationDegree = 0;
 						var newRotation = transform.rotation;
 						var newEuler = newRotation.eulerAngles;
-						newEuler.z = newRotationDegree;
+						newEuler.z = 0;
 						newRotation.eulerAngles = newEuler;
 						transform.rotation = newRotation;
 					}

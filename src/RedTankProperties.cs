@@ -35,7 +35,6 @@ public  class RedTankProperties : MonoBehaviour
 	// Update is called once per frame
 	public void Update ()
 	{
-		bool trueFlag = true;
 		if (hp <= 0)
 		{
 			//destroy the tank barrel
@@ -43,13 +42,13 @@ public  class RedTankProperties : MonoBehaviour
 				Destroy (barrel.gameObject);
 
 			//disable the moving function
-			(transform.GetComponent<EnemyTankBody> ()).enabled = false;
+			transform.GetComponent<EnemyTankBody> ().enabled = false;
 
 			//change the texture
 			transform.renderer.material = deadTank;
 			goTimer = true;
 		}
-		if (goTimer == trueFlag)
+		if (goTimer == true)
 		{
 			timer += Time.deltaTime;
 			if (timer >= 1.5f)

@@ -29,12 +29,11 @@ public  class TankController : MonoBehaviour
 		//as long as there are lives left, the game keeps playing
 		if (playerLives > 0 && Scoring.gos.Length > 0)
 		{
-			var getRotation = arrangePosition;
-			var newRotation2 = transform.rotation;
-			var newEuler2 = newRotation2.eulerAngles;
-			newEuler2.z = getRotation;
-			newRotation2.eulerAngles = newEuler2;
-			transform.rotation = newRotation2;
+			var rotation = transform.rotation;
+			var euler = rotation.eulerAngles;
+			euler.z = arrangePosition;
+			rotation.eulerAngles = euler;
+			transform.rotation = rotation;
 	
 			//if d is pressed, the tank moves right and face 180 degree
 			if (Input.GetKey ("d"))
@@ -44,10 +43,9 @@ public  class TankController : MonoBehaviour
 				else
 				{
 					arrangePosition = 180;
-					var newRotationDegree = 180;
 					var newRotation = transform.rotation;
 					var newEuler = newRotation.eulerAngles;
-					newEuler.z = newRotationDegree;
+					newEuler.z = 180;
 					newRotation.eulerAngles = newEuler;
 					transform.rotation = newRotation;
 				}
@@ -61,12 +59,11 @@ public  class TankController : MonoBehaviour
 				else
 				{
 					arrangePosition = 0;
-					var newRotationDegree2 = 0;
-					var newRotation3 = transform.rotation;
-					var newEuler3 = newRotation3.eulerAngles;
-					newEuler3.z = newRotationDegree2;
-					newRotation3.eulerAngles = newEuler3;
-					transform.rotation = newRotation3;
+					var newRotation = transform.rotation;
+					var newEuler = newRotation.eulerAngles;
+					newEuler.z = 0;
+					newRotation.eulerAngles = newEuler;
+					transform.rotation = newRotation;
 				}
 			}
 			
@@ -78,12 +75,11 @@ public  class TankController : MonoBehaviour
 				else
 				{
 					arrangePosition = 90;
-					var newRotationDegree3 = 90;
-					var newRotation4 = transform.rotation;
-					var newEuler4 = newRotation4.eulerAngles;
-					newEuler4.z = newRotationDegree3;
-					newRotation4.eulerAngles = newEuler4;
-					transform.rotation = newRotation4;
+					var newRotation = transform.rotation;
+					var newEuler = newRotation.eulerAngles;
+					newEuler.z = 90;
+					newRotation.eulerAngles = newEuler;
+					transform.rotation = newRotation;
 				}
 			}
 			
@@ -95,12 +91,11 @@ public  class TankController : MonoBehaviour
 				else
 				{
 					arrangePosition = 270;
-					var newRotationDegree4 = 270;
-					var newRotation5 = transform.rotation;
-					var newEuler5 = newRotation5.eulerAngles;
-					newEuler5.z = newRotationDegree4;
-					newRotation5.eulerAngles = newEuler5;
-					transform.rotation = newRotation5;
+					var newRotation = transform.rotation;
+					var newEuler = newRotation.eulerAngles;
+					newEuler.z = 270;
+					newRotation.eulerAngles = newEuler;
+					transform.rotation = newRotation;
 				}
 			}
 		}
