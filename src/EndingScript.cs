@@ -18,10 +18,10 @@ public class EndingScript : MonoBehaviour {
 		myScoreList = PlayerPrefsX.GetStringArray (loggedInUser);
 		myScoreList.Add (totalPoints);
 		// Strings are parsed to ints so sorting is numeric; as strings "9" would rank above "10".
-		int[] tempStringArray = new int[myScoreList.length];
+		int[] scoreNumbers = new int[myScoreList.length];
 		for (int i=0; i<myScoreList.length; i++)
-			tempStringArray.SetValue(int.Parse(myScoreList [i].ToString()), i);
-		myScoreList = tempStringArray;
+			scoreNumbers[i] = int.Parse(myScoreList [i].ToString());
+		myScoreList = scoreNumbers;
 		// Sort ascending then reverse for highest first. Example: stored 50, 30 plus new 40 gives
 		// 50, 40, 30.
 		myScoreList.sort ();
@@ -30,10 +30,10 @@ public class EndingScript : MonoBehaviour {
 		// visit adds one score.
 		if (myScoreList.length > 5) {
 			myScoreList.RemoveAt(5);}
-		String[] tempIntArray = new String[myScoreList.length];
+		String[] scoreStrings = new String[myScoreList.length];
 		for (int i=0; i<myScoreList.length; i++)
-			tempIntArray.SetValue(myScoreList [i].ToString(), i);
-		PlayerPrefsX.SetStringArray (loggedInUser, tempIntArray);
+			scoreStrings[i] = myScoreList [i].ToString();
+		PlayerPrefsX.SetStringArray (loggedInUser, scoreStrings);
 		// Resets the saved score so the next game starts from zero.
 		PlayerPrefs.SetInt ("scoring", 0);
 	}

@@ -66,8 +66,8 @@ public  class EnemyTankBody : MonoBehaviour
 				//with no way open the tank waits and looks again next frame
 				if (positionsAvailable.Count > 0)
 				{
-					int indexAmount = Random.Range (0, positionsAvailable.Count);
-					direction = positionsAvailable [indexAmount].ToString ();
+					int randomIndex = Random.Range (0, positionsAvailable.Count);
+					direction = positionsAvailable [randomIndex].ToString ();
 					moving = true;
 				}
 			}
@@ -210,7 +210,7 @@ public  class EnemyTankBody : MonoBehaviour
 	}
 
 	//if the tank collides with the others it stops moving, and its next move gets a target of its own
-	public virtual void OnCollisionEnter (UnityEngine.Collision collider)
+	public virtual void OnCollisionEnter (UnityEngine.Collision collisionInfo)
 	{
 		moving = false;
 		locationToMoveCalculated = false;

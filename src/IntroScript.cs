@@ -42,8 +42,8 @@ public  class IntroScript : MonoBehaviour
 		passwordNoMatch = false;
 		usernameInvalid = false;
 
-		listOfUsername = (UnityScript.Lang.Array)(System.Array)PlayerPrefsX.GetStringArray ("Usernames");
-		listOfPassword = (UnityScript.Lang.Array)(System.Array)PlayerPrefsX.GetStringArray ("Passwords");
+		listOfUsername = PlayerPrefsX.GetStringArray ("Usernames");
+		listOfPassword = PlayerPrefsX.GetStringArray ("Passwords");
 	}
 	
 	// Update is called once per frame
@@ -59,7 +59,7 @@ public  class IntroScript : MonoBehaviour
 		//LogIn OR Register has been completed
 		if (loggedIn)
 		{
-			myScoreList = (UnityScript.Lang.Array)(System.Array)PlayerPrefsX.GetStringArray (username);
+			myScoreList = PlayerPrefsX.GetStringArray (username);
 			GUI.Label (new Rect (Screen.width / 2 - 50, Screen.height / 2 - 200, 200, 50), username);
 			// Make a label for Highest Score
 			for (int i = 0; i < 5; i ++)
