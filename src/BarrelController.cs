@@ -124,8 +124,6 @@ public virtual void OnGUI() {
 
 
 
-	public virtual void Main() {}
-
 
    
 }

@@ -56,8 +56,6 @@ public class BlackTankProperties : MonoBehaviour {
 			Destroy(collisionInfo.gameObject);
 		}
 	}
-	
-	public virtual void Main() {}
 
 
 }

@@ -55,6 +55,4 @@ public class BlueTankProperties : MonoBehaviour {
 			Destroy(collisionInfo.gameObject);
 		}
 	}
-	
-	public virtual void Main() {}
 }

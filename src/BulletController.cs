@@ -50,6 +50,4 @@ rigidbody.velocity = Vector3.zero;
             numberOfHits++;
         
     }
-	
-	public virtual void Main() {}
 }

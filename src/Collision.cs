@@ -27,6 +27,4 @@ public class Collision : MonoBehaviour {
 
 
 	}
-	
-	public virtual void Main() {}
 }

@@ -65,6 +65,4 @@ public class EndingScript : MonoBehaviour {
 		
 	}
 
-
-	public virtual void Main() {}
 }

@@ -121,6 +121,4 @@ public virtual void Update() {
                 }
 }
 	}
-	
-	public virtual void Main() {}
 }
