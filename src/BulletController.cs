@@ -31,7 +31,7 @@ public class BulletController : MonoBehaviour {
 	
 	// Update is called once per frame
 	public virtual void Update () {
-	// AND here: once lives run out or Scoring.gos is empty, bullets freeze in place instead of
+	// Once lives run out or Scoring.gos is empty, bullets freeze in place instead of
 	// flying on.
 	if (TankController.playerLives > 0 && Scoring.gos.Length > 0) {
 	// Destroy the game object when the bullet collides with something 2 times 
